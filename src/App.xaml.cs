@@ -34,7 +34,7 @@ namespace QuaveRen
                 platform = "android";
             }
             if (Connectivity.NetworkAccess != NetworkAccess.Internet) {
-                MainPage = new NoInternetPage();
+                MainPage = new NavigationPage(new NoInternetPage());
             } else {
                 try {
                     var updatenum = Web.GetPost("http://www.mobile.streamhost.example/appversion.php",
@@ -51,7 +51,7 @@ namespace QuaveRen
                         (Application.Current.MainPage as NavigationPage).BarBackgroundColor = Color.FromHex("#02023e");
                     }
                 } catch (Exception) {
-                    MainPage = new NoInternetPage();
+                    MainPage = new NavigationPage(new NoInternetPage());
                 }
             }
         }

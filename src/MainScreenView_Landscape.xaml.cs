@@ -88,11 +88,7 @@ namespace QuaveRen
         /// changes every sizing that later reads ScreenHeight.
         /// </summary>
         public double WebViewHeight { get => ScreenHeight;  set => SetProperty(ref ScreenHeight, value); }
-        /// <summary>
-        /// The getter returns ScreenHeight while the setter writes ScreenWidth, so a value set here
-        /// is not what the getter returns.
-        /// </summary>
-        public double WebViewWidth { get => ScreenHeight; set => SetProperty(ref ScreenWidth, value); }
+        public double WebViewWidth { get => ScreenWidth; set => SetProperty(ref ScreenWidth, value); }
         public string WebViewSource { get => source; set => SetProperty(ref source, value); }
         public double BannerHeight { get => bannerheight; set => SetProperty(ref bannerheight, value); }
         public double BannerWidth { get => bannerwidth; set => SetProperty(ref bannerwidth, value); }

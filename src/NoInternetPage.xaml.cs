@@ -13,8 +13,8 @@ namespace QuaveRen
         }
         private void btnunderstood_Clicked(object sender, EventArgs e)
         {
-            // Pops from the main page's navigation stack, so this page must have been pushed
-            // there; the returned task is not awaited.
+            // Pops from the main page's navigation stack, which App opens with this page; the
+            // returned task is not awaited.
             Application.Current.MainPage.Navigation.PopAsync();
         }
     }

@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace QuaveRen
+{
+    public class FullScreenWebView : WebView
+    {
+    }
+}
