@@ -54,6 +54,7 @@ namespace Phone
             Connectivity.NetworkAccess = offline ? NetworkAccess.None : NetworkAccess.Internet;
 
             phone.App = new QuaveRen.App();
+            phone.App.NavigationProxy.Inner = new GlobalNavigation();
             phone.Join(phone.App);
             phone.App.DescendantAdded += (s, e) => phone.Join(e.Element);
             phone.Layout();
@@ -116,7 +117,7 @@ namespace Phone
         // Runs queued actions in order; background work gets a moment to queue more.
         public void Drain()
         {
-            while (loop.TryTake(out var action, 50))
+            while (loop.TryTake(out var action, 100))
                 action();
             Layout();
         }
@@ -124,10 +125,12 @@ namespace Phone
         void Layout()
         {
             var screen = new Rectangle(0, 0, Width, Height);
-            if (App.MainPage.Bounds == screen)
-                App.MainPage.ForceLayout();
-            else
+            if (App.MainPage.Bounds != screen)
                 App.MainPage.Layout(screen);
+            App.MainPage.ForceLayout();
+            CurrentPage.ForceLayout();
+            foreach (var layout in Visible(CurrentPage).OfType<Layout>())
+                layout.ForceLayout();
         }
 
         public Page CurrentPage => App.MainPage is NavigationPage navigation ? navigation.CurrentPage : App.MainPage;
@@ -333,6 +336,15 @@ namespace Phone
         public class CommandError : Exception
         {
             public CommandError(string message) : base(message) { }
+        }
+
+        // The platform's own navigation: without a NavigationPage a phone pushes and pops no page.
+        class GlobalNavigation : NavigationProxy
+        {
+            protected override Task<Page> OnPopAsync(bool animated) =>
+                throw new InvalidOperationException($"PopAsync is not supported globally on {Device.RuntimePlatform}, please use a NavigationPage.");
+            protected override Task OnPushAsync(Page page, bool animated) =>
+                throw new InvalidOperationException($"PushAsync is not supported globally on {Device.RuntimePlatform}, please use a NavigationPage.");
         }
 
         class StandInTicker : Ticker
