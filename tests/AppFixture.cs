@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using Microsoft.AspNetCore.Builder;
 using Phone;
 using Xunit;
@@ -58,6 +59,21 @@ namespace QuaveRen.Tests
             Output = new StringWriter();
             Console.SetOut(Output);
             return PhoneDevice.Start(platform, offline);
+        }
+
+        // Runs with the proxy setting pointed at a closed port, so the server can't be reached.
+        protected static T WhileUnreachable<T>(Func<T> run)
+        {
+            var proxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+            try
+            {
+                return run();
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
+            }
         }
 
         protected static void Fill(PhoneDevice phone, string form, params (string Name, string Text)[] fields)

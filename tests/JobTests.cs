@@ -57,16 +57,7 @@ namespace QuaveRen.Tests
             phone.Run("tap Understood");
             Assert.IsType<NoInternetPage>(phone.CurrentPage);
 
-            var proxy = System.Net.WebRequest.DefaultWebProxy;
-            System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("http://127.0.0.1:1");
-            try
-            {
-                phone = Start();
-            }
-            finally
-            {
-                System.Net.WebRequest.DefaultWebProxy = proxy;
-            }
+            phone = WhileUnreachable(() => Start());
             Assert.IsType<NoInternetPage>(phone.CurrentPage);
             phone.Run("tap Understood");
         }

@@ -1,4 +1,3 @@
-using System.Net;
 using Xamarin.Essentials;
 using Xunit;
 
@@ -59,17 +58,7 @@ namespace QuaveRen.Tests
             Assert.Equal("", Web.GetPost("http://www.mobile.streamhost.example/arktvapp.php", "feedback", "yes", "fname"));
             Assert.Equal(sent, Server.Forms().Length);
             Assert.Equal("9000", Web.GetPost("http://www.mobile.streamhost.example/appversion.php", "platform", "android", "appname", "quaveren"));
-
-            var proxy = WebRequest.DefaultWebProxy;
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
-            try
-            {
-                Assert.Null(Web.GetPost("http://www.mobile.streamhost.example/appversion.php", "platform", "android"));
-            }
-            finally
-            {
-                WebRequest.DefaultWebProxy = proxy;
-            }
+            Assert.Null(WhileUnreachable(() => Web.GetPost("http://www.mobile.streamhost.example/appversion.php", "platform", "android")));
         }
 
         [Fact]

@@ -127,7 +127,8 @@ namespace Phone
             var screen = new Rectangle(0, 0, Width, Height);
             if (App.MainPage.Bounds != screen)
                 App.MainPage.Layout(screen);
-            App.MainPage.ForceLayout();
+            else
+                App.MainPage.ForceLayout();
             CurrentPage.ForceLayout();
             foreach (var layout in Visible(CurrentPage).OfType<Layout>())
                 layout.ForceLayout();
