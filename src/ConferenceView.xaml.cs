@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -23,11 +24,12 @@ namespace QuaveRen
                         if (Connectivity.NetworkAccess == NetworkAccess.Internet) {
                             try {
                                 var updatenum = Web.GetPost("http://www.mobile.streamhost.example/arktvapp.php",
-                                  new string[10] { "conference", "yes", "fname", txtfname.Text,"lname",txtlname.Text,"country",txtcountry.Text,"emailaddress",txtemail.Text});
+                                  new string[10] { "conference", "yes", "fname", txtfname.Text,"lname",txtlname.Text,"country",txtcountry.Text,"emailaddress",txtemail.Text}) ?? throw new WebException();
                            
                                 MainPage.mainPage.DisplayAlert("Registered", "Thankyou for registering for the Conference service.", "OK");
 
                             } catch (Exception) {
+                                MainPage.mainPage.DisplayAlert("No Internet", "Sorry you do not have an active internet connection. Check and try again.", "OK");
                             }
                         } else {
                             MainPage.mainPage.DisplayAlert("No Internet", "Sorry you do not have an active internet connection. Check and try again.", "OK");

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -22,11 +23,12 @@ namespace QuaveRen
                         if (Connectivity.NetworkAccess == NetworkAccess.Internet) {
                             try {
                                 var updatenum = Web.GetPost("http://www.mobile.streamhost.example/arktvapp.php",
-                                  new string[14] { "feedback", "yes", "fname", txtfname.Text,"lname",txtlname.Text,"country",txtcountry.Text,"emailaddress",txtemail.Text,"phone",txtphone.Text, "msg", txtmsg.Text});
+                                  new string[14] { "feedback", "yes", "fname", txtfname.Text,"lname",txtlname.Text,"country",txtcountry.Text,"emailaddress",txtemail.Text,"phone",txtphone.Text, "msg", txtmsg.Text}) ?? throw new WebException();
 
                                 MainPage.mainPage.DisplayAlert("Send", "Thankyou for your Feedback. We will get back to you Shortly.", "OK");
 
                             } catch (Exception) {
+                                MainPage.mainPage.DisplayAlert("No Internet", "Sorry you do not have an active internet connection. Check and try again.", "OK");
                             }
                         } else {
                             MainPage.mainPage.DisplayAlert("No Internet", "Sorry you do not have an active internet connection. Check and try again.", "OK");

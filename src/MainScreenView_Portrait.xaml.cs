@@ -54,6 +54,7 @@ namespace QuaveRen
             int maximized = -1;
             // Moves the sheet to a translation of -1, close to its resting position, over 20 ms.
             bottomSheet.TranslateTo(bottomSheet.X, maximized, 20);
+            y = maximized;
         }
 
               /// <summary>
@@ -84,6 +85,7 @@ namespace QuaveRen
 
         void SearchBar_Focused(object sender, Xamarin.Forms.FocusEventArgs e)
         {
+            bottomSheet.IsVisible = true;
             GridFilter.IsVisible = true;
             openBottomSheet();
 
@@ -114,9 +116,7 @@ namespace QuaveRen
                     else
                         bottomSheet.TranslateTo(bottomSheet.X, locked_minY, 250, Easing.SpringOut);
 
-                    // Read straight after starting the animation, so this stores the translation
-                    // at the start of the animation, not its target.
-                    y = bottomSheet.TranslationY;
+                    y = locked_minY;
                     break;
             }
         }
@@ -211,6 +211,7 @@ namespace QuaveRen
             // Raises the sheet to 85% of the view height, the top lock state.
             double locked_minY = Math.Max(Math.Min(0, -1000), -Math.Abs(getProportionCoordinate(0.85)));
             bottomSheet.TranslateTo(bottomSheet.X, locked_minY, 150, Easing.BounceOut);
+            y = locked_minY;
         }
 
         void MobileExpander_Expanding(object sender, Syncfusion.XForms.Expander.ExpandingAndCollapsingEventArgs e)
@@ -314,10 +315,7 @@ namespace QuaveRen
         public double WebViewHeight { get => webviewheight; set => SetProperty(ref webviewheight, value); }
         public double DonatePopUpWidth {get => donate_popup;  set => SetProperty(ref donate_popup,value); }
         public double WebViewWidth { get => ScreenWidth; set => SetProperty(ref ScreenWidth, value); }
-        /// <summary>
-        /// Returns ScreenHeight but its setter writes ScreenWidth.
-        /// </summary>
-        public double OverallWidth { get => ScreenHeight; set => SetProperty(ref ScreenWidth, value); }
+        public double OverallWidth { get => ScreenWidth; set => SetProperty(ref ScreenWidth, value); }
         public string WebViewSource { get => source; set => SetProperty(ref source, value); }
         public double BannerHeight { get => bannerheight; set => SetProperty(ref bannerheight, value); }
         public double BannerWidth { get => bannerwidth; set => SetProperty(ref bannerwidth, value); }

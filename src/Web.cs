@@ -23,7 +23,7 @@ namespace QuaveRen
             for (int i = 0; i < postdata.Length; i += 2)
             {
                 // Example: ("a","1","b","2") builds "&a=1&b=2"; the leading "&" is removed next.
-                sendData += string.Format("&{0}={1}", postdata[i], postdata[i + 1]);
+                sendData += string.Format("&{0}={1}", WebUtility.UrlEncode(postdata[i]), WebUtility.UrlEncode(postdata[i + 1]));
             }
 
                 sendData = sendData.Remove(0, 1);
@@ -42,14 +42,15 @@ namespace QuaveRen
                 requestPost.ContentType = "application/x-www-form-urlencoded";
                 requestPost.ContentLength = post.Length;
 
-                Stream requestStream = requestPost.GetRequestStream();
+                using (Stream requestStream = requestPost.GetRequestStream())
+                {
+                    requestStream.Write(post, 0, post.Length);
+                }
 
-                requestStream.Write(post, 0, post.Length);
-                requestStream.Close();
-
-                StreamReader postResultsS = new StreamReader(requestPost.GetResponse().GetResponseStream());
-                strResult = postResultsS.ReadToEnd();
-                postResultsS.Close();
+                using (StreamReader postResultsS = new StreamReader(requestPost.GetResponse().GetResponseStream()))
+                {
+                    strResult = postResultsS.ReadToEnd();
+                }
             }
             catch (Exception)
             {

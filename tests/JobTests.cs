@@ -89,10 +89,10 @@ namespace QuaveRen.Tests
             Assert.Equal("Drop us a Line", ((Label)phone.Find("lblTitle", v => true)).Text);
 
             Fill(phone, "ContactUsView", ("txtfname", "Ann"), ("txtlname", "Okello"), ("txtemail", "ann@example.org"),
-                ("txtcountry", "Uganda"), ("txtphone", "0700000003"), ("txtmsg", "Hello there"));
+                ("txtcountry", "Uganda"), ("txtphone", "+256 700000003"), ("txtmsg", "Tea & cake"));
             phone.Run("tap Send");
 
-            Assert.Equal("feedback=yes&fname=Ann&lname=Okello&country=Uganda&emailaddress=ann@example.org&phone=0700000003&msg=Hello there", Server.Forms().Last());
+            Assert.Equal("feedback=yes&fname=Ann&lname=Okello&country=Uganda&emailaddress=ann@example.org&phone=+256 700000003&msg=Tea & cake", Server.Forms().Last());
             Assert.Contains("[alert] Send: Thankyou for your Feedback.", Output.ToString());
         }
 
@@ -144,10 +144,12 @@ namespace QuaveRen.Tests
             var sheet = phone.Find("bottomSheet", v => true);
             phone.Run("focus searchBar");
             Assert.Equal(-680, sheet.TranslationY, 3);
-            phone.Run("drag bottomSheet -300");
+            phone.Run("drag bottomSheet 300");
             Assert.Equal(-400, sheet.TranslationY, 3);
             phone.Run("tap Minimise");
             Assert.Equal(-1, sheet.TranslationY);
+            phone.Run("drag bottomSheet -300");
+            Assert.Equal(-400, sheet.TranslationY, 3);
 
             phone.Run("tap Drop us a Line");
             var filter = (Grid)phone.Find("GridFilter", v => true);

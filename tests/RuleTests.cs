@@ -32,7 +32,9 @@ namespace QuaveRen.Tests
             Connectivity.NetworkAccess = NetworkAccess.None;
             phone.Run($"tap {send}");
             Connectivity.NetworkAccess = NetworkAccess.Internet;
-            Assert.Contains("[alert] No Internet:", Output.ToString());
+            WhileUnreachable(() => { phone.Run($"tap {send}"); return true; });
+            Assert.Equal(2, Output.ToString().Split("[alert] No Internet:").Length - 1);
+            Assert.DoesNotContain("Thankyou", Output.ToString());
 
             Fill(phone, form, (lastField, " "));
             phone.Run($"tap {send}");
@@ -66,8 +68,8 @@ namespace QuaveRen.Tests
         {
             var phone = Start();
             var model = new PortraitViewModel();
-            Assert.Equal(new[] { 240.0, 280.0, 280.0, 400.0, 106.0, 58.0, 17.0, 300.0, 60.0, 76.0, 14.0 },
-                new[] { model.BannerHeight, model.ButtonsViewHeight, model.WebViewHeight, model.WebViewWidth, model.ButtonWidth, model.ButtonImageWidth,
+            Assert.Equal(new[] { 240.0, 280.0, 280.0, 400.0, 400.0, 106.0, 58.0, 17.0, 300.0, 60.0, 76.0, 14.0 },
+                new[] { model.BannerHeight, model.ButtonsViewHeight, model.WebViewHeight, model.WebViewWidth, model.OverallWidth, model.ButtonWidth, model.ButtonImageWidth,
                     model.ButtonFont, model.DonatePopUpWidth, model.BannerPadding, model.CardsWidth, model.CardsFont });
 
             var view = (MainScreenView_Portrait)((MainPage)phone.CurrentPage).Content;
