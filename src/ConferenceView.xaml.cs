@@ -23,7 +23,7 @@ namespace QuaveRen
                     if (App.IsValidEmail(txtemail.Text) == true) {
                         if (Connectivity.NetworkAccess == NetworkAccess.Internet) {
                             try {
-                                var updatenum = Web.GetPost("http://www.mobile.streamhost.example/arktvapp.php",
+                                _ = Web.GetPost("http://www.mobile.streamhost.example/arktvapp.php",
                                   new string[10] { "conference", "yes", "fname", txtfname.Text,"lname",txtlname.Text,"country",txtcountry.Text,"emailaddress",txtemail.Text}) ?? throw new WebException();
                            
                                 MainPage.mainPage.DisplayAlert("Registered", "Thankyou for registering for the Conference service.", "OK");

@@ -22,7 +22,7 @@ namespace QuaveRen
                     if (App.IsValidEmail(txtemail.Text) == true) {
                         if (Connectivity.NetworkAccess == NetworkAccess.Internet) {
                             try {
-                                var updatenum = Web.GetPost("http://www.mobile.streamhost.example/arktvapp.php",
+                                _ = Web.GetPost("http://www.mobile.streamhost.example/arktvapp.php",
                                   new string[14] { "feedback", "yes", "fname", txtfname.Text,"lname",txtlname.Text,"country",txtcountry.Text,"emailaddress",txtemail.Text,"phone",txtphone.Text, "msg", txtmsg.Text}) ?? throw new WebException();
 
                                 MainPage.mainPage.DisplayAlert("Send", "Thankyou for your Feedback. We will get back to you Shortly.", "OK");

@@ -14,7 +14,6 @@ namespace QuaveRen
         public MainScreenView_Landscape ()
 		{
 			InitializeComponent ();
-            var img_click = new TapGestureRecognizer();
         }
 	}
 
