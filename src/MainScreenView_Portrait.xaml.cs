@@ -29,12 +29,12 @@ namespace QuaveRen
             };
             closebtmdrawer.GestureRecognizers.Add(img_click);
 
-            var weblick = new TapGestureRecognizer();
-            weblick.Tapped += (s, e) =>
+            var weblink_click = new TapGestureRecognizer();
+            weblink_click.Tapped += (s, e) =>
             {
                 Launcher.OpenAsync(new Uri("https://www.ministry.example"));
             };
-                       websitelink.GestureRecognizers.Add(weblick);
+                       websitelink.GestureRecognizers.Add(weblink_click);
 
 
             // Keeps a reference to this view in a field.
@@ -51,10 +51,10 @@ namespace QuaveRen
 
         public void Minimise()
         {
-            int maximized = -1;
+            int minimized = -1;
             // Moves the sheet to a translation of -1, close to its resting position, over 20 ms.
-            bottomSheet.TranslateTo(bottomSheet.X, maximized, 20);
-            y = maximized;
+            bottomSheet.TranslateTo(bottomSheet.X, minimized, 20);
+            y = minimized;
         }
 
               /// <summary>
